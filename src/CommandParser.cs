@@ -56,8 +56,8 @@ namespace Fentetia.Pcee.Demo
                         case "SetFentetiaEnable":
                             // Only "1" enables; any other token disables. The assignment stores
                             // the new state on the gateway before the call uses it.
-                            action = action ?? (() => this.gateway.SetDemoProfileAndEnable(
-                                TransformToDemoProfile(this.gateway.ActiveProfile), this.gateway.IsFentetiaEnabled = (chunks[1] == "1")));
+                            action = () => this.gateway.SetDemoProfileAndEnable(
+                                TransformToDemoProfile(this.gateway.ActiveProfile), this.gateway.IsFentetiaEnabled = (chunks[1] == "1"));
                             break;
                     }
                 }

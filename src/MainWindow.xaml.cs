@@ -160,9 +160,8 @@ namespace Fentetia.Pcee.Demo
                 if (!this.isShowingMessageBox)
                 {
                     // Placeholder {0} in the resource receives the product name.
-                    var mustDownloadMessageFormat = Fentetia.Pcee.Common.Properties.Resources.IDS_ERROR_05;
-                    var mustDownLoadMessage = String.Format((IFormatProvider)CultureInfo.CurrentCulture, mustDownloadMessageFormat, "Fentetia Home Theater");
-                    var result = this.ShowMessageBox(mustDownLoadMessage, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                    var mustDownloadMessage = String.Format(CultureInfo.CurrentCulture, Fentetia.Pcee.Common.Properties.Resources.IDS_ERROR_05, "Fentetia Home Theater");
+                    var result = this.ShowMessageBox(mustDownloadMessage, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
 
                     // Launch the Windows Media Player download page if OK.
                     if (result == MessageBoxResult.OK)
@@ -274,7 +273,7 @@ namespace Fentetia.Pcee.Demo
             this.Stop();
 
             // Restart the player at the beginning of the media.
-            this.demoPlayer.Position = new TimeSpan(0);
+            this.demoPlayer.Position = TimeSpan.Zero;
             this.demoPlayer.Play();
             this.IsStopped = false;
             // IsStopped is already false here, so the toolbar hides and no hide timer is left
@@ -326,7 +325,7 @@ namespace Fentetia.Pcee.Demo
             this.Quit();
         }
 
-        // Shields a given action with error managementment - communication with ddsvc.
+        // Shields a given action with error management - communication with ddsvc.
         private void ShieldAction(Action action)
         {
             try
@@ -368,8 +367,8 @@ namespace Fentetia.Pcee.Demo
         /// demo in the background. 
         /// </summary>
         /// <param name="messageBoxText">The text to display.</param>
-        /// <param name="button">The message box buttons.></param>
-        /// <param name="icon">The message box icon.></param>
+        /// <param name="button">The message box buttons.</param>
+        /// <param name="icon">The message box icon.</param>
         private MessageBoxResult ShowMessageBox(String messageBoxText,
                                                 MessageBoxButton button,
                                                 MessageBoxImage icon)

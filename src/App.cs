@@ -24,10 +24,7 @@ namespace Fentetia.Pcee.Demo
             this.ShutdownMode = ShutdownMode.OnExplicitShutdown;
             try
             {
-                var enumerator = new MMDeviceEnumerator();
-                var device = enumerator.DefaultRenderEndpoint;
-                var store = device.PropertyStore;
-                var busName = store.EnumeratorName;
+                var busName = new MMDeviceEnumerator().DefaultRenderEndpoint.PropertyStore.EnumeratorName;
                 if (!EndpointBusName.Equals(busName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     MessageBox.Show(Fentetia.Pcee.Common.Properties.Resources.IDS_ERROR_06, null, MessageBoxButton.OK, MessageBoxImage.Error);
